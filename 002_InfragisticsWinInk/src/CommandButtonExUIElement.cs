@@ -5,7 +5,6 @@ using System.Runtime.Remoting;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using Infragistics.Shared;
-using Infragistics.Shared.Serialization;
 using Infragistics.Win.IGControls;
 using Infragistics.Win.Ink;
 

@@ -7,7 +7,6 @@ using System.Security.Permissions;
 using System.Windows.Forms;
 using Microsoft.Ink;
 using Infragistics.Shared;
-using Infragistics.Shared.Serialization;
 using Infragistics.Win.Ink;
 using Infragistics.Win.IGControls;
 
@@ -22,6 +21,8 @@ namespace Infragistics.Win.Ink
 		internal const int MENUITEM_REWRITE_RESPEAK			= 2;
 		internal const int MENUITEM_DELETE					= 3;
 		internal const int NUMBER_OF_ALTERNATES_TO_DISPLAY	= 5;
+
+		private AccessibleObject accessibleObject;
 
 		internal CorrectionButtonUIElement(
 			UIElement parentElement, Image image, UIElementButtonType buttonType, Segment segment)

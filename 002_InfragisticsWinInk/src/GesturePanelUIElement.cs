@@ -4,7 +4,6 @@ using System.Runtime.Remoting;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using Infragistics.Shared;
-using Infragistics.Shared.Serialization;
 using Infragistics.Win.Ink;
 
 namespace Infragistics.Win.Ink

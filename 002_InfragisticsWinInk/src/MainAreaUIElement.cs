@@ -100,11 +100,11 @@ namespace Infragistics.Win.Ink
 		protected override void PositionChildElements( )
 		{
 			// The TextArea only shows in Normal EditingMode.
-			if ( this.UltraPenInputPanel.EditingMode == EditingMode.Normal )
+			if ( this.UltraPenInputPanel.EditingMode == EditingMode.FreeForm )
 			{
 				// Normal editing mode shows the text strip and removes the mask; Boxed mode does
 				// the reverse, so only one of the two is present at any time.
-				TextAreaUIElement existingTextElement = (TextAreaUIElement)UIElement.ExtractExistingElement( this.childElementsCollection, typeof( TextAreaUIElement ), false );
+				TextAreaUIElement existingTextElement = (TextAreaUIElement)UIElement.ExtractExistingElement( this.childElementsCollection, typeof( TextAreaUIElement ), true );
 
 				if ( existingTextElement == null )
 				{					
@@ -150,7 +150,7 @@ namespace Infragistics.Win.Ink
 
 				// Make certain the TextAreaUIElement is NOT in the childElementsCollection
 				// since it is not used in Boxed editing mode
-				TextAreaUIElement existingTextElement = (TextAreaUIElement)UIElement.ExtractExistingElement( this.childElementsCollection, typeof( TextAreaUIElement ), false );
+				TextAreaUIElement existingTextElement = (TextAreaUIElement)UIElement.ExtractExistingElement( this.childElementsCollection, typeof( TextAreaUIElement ), true );
 				if ( existingTextElement != null )
 				{
 					this.ChildElements.Remove( existingTextElement );
