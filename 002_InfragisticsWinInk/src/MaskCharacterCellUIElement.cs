@@ -332,6 +332,7 @@ namespace Infragistics.Win.Ink
 			{
 				this.recognizerContext.Dispose();
 				this.recognizerContext = null;
+				this.recognizerContextCreationAttempted = false;
 			}
 		}		
 		private void DiscardRecoTimer()
