@@ -126,6 +126,37 @@ namespace Infragistics.Win.Ink.Tests
 				.Invoke( control, new object[] { new MouseEventArgs( MouseButtons.Left, 1, p.X, p.Y, 0 ) } );
 		}
 
+		/// <summary>
+		/// Clicks a button that shows a menu; returns the menu, closed again, and where it showed. Mono's
+		/// menu loop runs posted calls (not timers): one reads the menu from the form's tracker and closes it.
+		/// </summary>
+		public Menu OpenMenu( UIElement button, out Point shownAt )
+		{
+			Menu menu = null;
+			Point at = Point.Empty;
+			int tries = 0;
+			MethodInvoker read = null;
+			read = delegate
+			{
+				BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+				object tracker = typeof( Control ).GetProperty( "ActiveTracker", flags ).GetValue( this.Form, null );
+				if ( tracker == null )
+				{
+					if ( tries++ < 100 )
+						this.Form.BeginInvoke( read );
+					return;
+				}
+				menu = (Menu)tracker.GetType().GetField( "TopMenu", flags ).GetValue( tracker );
+				at = ( (Control)typeof( Menu ).GetField( "Wnd", flags ).GetValue( menu ) ).Location;
+				tracker.GetType().GetMethod( "Deactivate", flags ).Invoke( tracker, null );
+			};
+			this.Form.BeginInvoke( read );
+			this.Click( button );
+			Assert.NotNull( menu );
+			shownAt = at;
+			return menu;
+		}
+
 		/// <summary>Lets the panel paint (and so lay out) and handle its pending messages.</summary>
 		public void Pump()
 		{

@@ -49,26 +49,12 @@ namespace Infragistics.Win.Ink.Tests
 			host.Pump();
 		}
 
-		/// <summary>
-		/// Clicks the segment's correction button and returns the menu it showed. Mono shows a
-		/// ContextMenu in a modal loop; a call posted to the form runs in that loop, reads the menu
-		/// from the form's menu tracker and closes it.
-		/// </summary>
+		/// <summary>Clicks the segment's correction button and returns the menu it showed.</summary>
 		private static ContextMenu OpenMenu( Host host, int segment )
 		{
 			object context = host.Panel.TextEditor.Segments[segment];
-			UIElement button = host.Find( e => e is CorrectionButtonUIElement && e.PrimaryContext == context );
-			ContextMenu menu = null;
-			host.Form.BeginInvoke( (MethodInvoker)delegate
-			{
-				BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-				object tracker = typeof( Control ).GetProperty( "ActiveTracker", flags ).GetValue( host.Form, null );
-				menu = (ContextMenu)tracker.GetType().GetField( "TopMenu", flags ).GetValue( tracker );
-				tracker.GetType().GetMethod( "Deactivate", flags ).Invoke( tracker, null );
-			} );
-			host.Click( button );
-			Assert.NotNull( menu );
-			return menu;
+			Point shownAt;
+			return (ContextMenu)host.OpenMenu( host.Find( e => e is CorrectionButtonUIElement && e.PrimaryContext == context ), out shownAt );
 		}
 
 		private static string[] Texts( ContextMenu menu )

@@ -5,7 +5,6 @@ namespace Infragistics.Win.Ink.Tests
 	using System;
 	using System.Drawing;
 	using System.Linq;
-	using System.Reflection;
 	using System.Windows.Forms;
 	using Infragistics.Win;
 	using Xunit;
@@ -58,37 +57,11 @@ namespace Infragistics.Win.Ink.Tests
 			return null;
 		}
 
-		/// <summary>
-		/// Clicks a pad button and performs the pad's item of a char; returns where the pad showed. Mono's
-		/// menu loop runs posted calls (not timers): one reads the menu from the form's tracker and closes it.
-		/// </summary>
+		/// <summary>Clicks a pad button and performs the pad's item of a char; returns where the pad showed.</summary>
 		private static Point Pick( Host host, CommandButtonAction pad, string item )
 		{
-			UIElement button = host.Action( pad );
-			Point shownAt = Point.Empty;
-			int tries = 0;
-			MethodInvoker pick = null;
-			pick = delegate
-			{
-				BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-				object tracker = typeof( Control ).GetProperty( "ActiveTracker", flags ).GetValue( host.Form, null );
-				if ( tracker == null && tries++ < 100 )
-					host.Panel.BeginInvoke( pick );
-				if ( tracker == null )
-					return;
-				try
-				{
-					Menu menu = (Menu)tracker.GetType().GetField( "TopMenu", flags ).GetValue( tracker );
-					shownAt = ( (Control)typeof( Menu ).GetField( "Wnd", flags ).GetValue( menu ) ).Location;
-					menu.MenuItems.Cast<MenuItem>().First( m => (string)m.Tag == item ).PerformClick();
-				}
-				finally
-				{
-					tracker.GetType().GetMethod( "Deactivate", flags ).Invoke( tracker, null );
-				}
-			};
-			host.Panel.BeginInvoke( pick );
-			host.Click( button );
+			Point shownAt;
+			host.OpenMenu( host.Action( pad ), out shownAt ).MenuItems.Cast<MenuItem>().First( m => (string)m.Tag == item ).PerformClick();
 			return shownAt;
 		}
 
