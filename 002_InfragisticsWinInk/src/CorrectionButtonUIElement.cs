@@ -23,6 +23,7 @@ namespace Infragistics.Win.Ink
 		internal const int NUMBER_OF_ALTERNATES_TO_DISPLAY	= 5;
 
 		private AccessibleObject accessibleObject;
+		private ContextMenu correctionMenu;
 
 		internal CorrectionButtonUIElement(
 			UIElement parentElement, Image image, UIElementButtonType buttonType, Segment segment)
@@ -45,7 +46,10 @@ namespace Infragistics.Win.Ink
 			Segment.Select();
 		
 			MenuItem menuItem;
-			ContextMenu menu = new IGContextMenu();
+			// The previous click's menu has closed by now; it and its items are released here.
+			if (correctionMenu != null)
+				correctionMenu.Dispose();
+			ContextMenu menu = correctionMenu = new IGContextMenu();
 			Hashtable menuStrings = new Hashtable(6);
 
 			string sAlternateString;

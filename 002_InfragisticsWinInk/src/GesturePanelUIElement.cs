@@ -30,9 +30,7 @@ namespace Infragistics.Win.Ink
             else
                 sText = SR.GetString("GesturePanel_RecognitionNotAvailable");
             
-			// The size is always measured from the recognition-available text, so the unavailable
-			// message is centred using that width.
-			Size szText = drawParams.Graphics.MeasureString(SR.GetString("InkArea_GesturePanel"), drawParams.Font).ToSize();
+			Size szText = drawParams.Graphics.MeasureString(sText, drawParams.Font).ToSize();
 			drawParams.Graphics.DrawString(sText, drawParams.Font, drawParams.TextBrush,
 				rText.X + ((rText.Width - szText.Width) / 2),
 				rText.Y + ((rText.Height - szText.Height) / 2));

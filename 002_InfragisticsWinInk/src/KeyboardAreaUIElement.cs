@@ -305,7 +305,7 @@ namespace Infragistics.Win.Ink
 										 regSize, UltraPenInputPanelBase.KEYBOARDBUTTON_ROW4_OUTER_SIZE , miscSize};
 			Keys[] keys4 = new Keys[]{Keys.Shift, Keys.Z, Keys.X, Keys.C, Keys.V,
 										 Keys.B , Keys.N, Keys.M, Keys.Oemcomma, Keys.OemPeriod,
-										 Keys.OemBackslash, Keys.Shift, Keys.Left };
+										 Keys.OemQuestion, Keys.Shift, Keys.Left };
 			// The Oem key at index 10 has the captions "/" and "?".
 			string[] unshifted4 = new string[]{SR.GetString("Keyboard_Button_Shift"),"z","x","c","v",
 												  "b","n","m",",",".",

@@ -74,7 +74,7 @@ namespace Infragistics.Win.Ink
 			// The ink objects hold the panel's window handle and event hooks, so they are released
 			// before the base dispose.
 			this.DiscardInkObjects();
-			base.Dispose();
+			base.OnDispose();
 		}
 			#endregion //OnDispose
 

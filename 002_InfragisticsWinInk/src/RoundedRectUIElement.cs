@@ -49,7 +49,7 @@ namespace Infragistics.Win.Ink
 
 				// Clip outside our rect to avoid drawing the outer left and top borders.
 				Region saveRegion = drawParams.Graphics.Clip;
-				drawParams.Graphics.Clip = new Region(Rect);
+				drawParams.Graphics.SetClip(Rect);
 				drawParams.Graphics.DrawPath(p, drawBorderPath);
 			
 				drawParams.Graphics.Clip = saveRegion;
