@@ -273,6 +273,7 @@ namespace MiriRo
 						{
 						}
 					}
+					P.Dispose();
 				}
 				// Libraries are not checked against the helper's own name; only programs are.
 				foreach(FileInfo I in DLLs)
@@ -314,6 +315,7 @@ namespace MiriRo
 						{
 						}
 					}
+					P.Dispose();
 				}
 			}
 			else
@@ -367,6 +369,7 @@ namespace MiriRo
 							{
 							}
 						}
+						P.Dispose();
 					}
 
 					// Now the DLLs...
@@ -409,6 +412,7 @@ namespace MiriRo
 							{
 							}
 						}
+						P.Dispose();
 					}
 				}
 
@@ -460,6 +464,7 @@ namespace MiriRo
 							{
 							}
 						}
+						P.Dispose();
 					}
 
 					// Now the DLLs...
@@ -502,6 +507,7 @@ namespace MiriRo
 							{
 							}
 						}
+						P.Dispose();
 					}
 				}
 			}
