@@ -132,29 +132,28 @@ namespace MiriRo
 		}
 		#endregion
 
-		#region Things to talk about
+		#region Optimization Methods
 
 		/// <summary>
-		/// Who am I even talking to?
+		/// Queues the optimization once the form has loaded.
 		/// </summary>
 		/// <param name="sender">The object that fires this event.</param>
 		/// <param name="e">The event arguments.</param>
 		private void Optimizer_Load(object sender, EventArgs e)
 		{
-			// How are we?
-			TalkAmongstYourselves();
+			QueueOptimization();
 		}
 
 		/// <summary>
-		/// What did you and your father talk about when you had your little talk?
+		/// Queues OptimizeAndExit on the main thread, unless it is already pending.
 		/// </summary>
-		private void TalkAmongstYourselves()
+		private void QueueOptimization()
 		{
 			// Do we still have things to do?
-			if(delayedEvents != null)
+			if(pendingOptimization != null)
 			{
 				// Are you done yet, already?
-				if(delayedEvents.IsCompleted == false)
+				if(pendingOptimization.IsCompleted == false)
 				{
 					// No.  I got work to do.
 					return;
@@ -164,29 +163,27 @@ namespace MiriRo
 			// Pause for dramatic effect...
 			Thread.Sleep(2000);
 
-			// Call OptimizerIt from the main thread...
-			delayedEvents = BeginInvoke(new MethodInvoker(OptimizerIt));
+			// Call OptimizeAndExit from the main thread...
+			pendingOptimization = BeginInvoke(new MethodInvoker(OptimizeAndExit));
 		}
 
 		/// <summary>
-		/// What did you tell me to do with myself, again?
+		/// Runs the optimization, then exits the application.
 		/// </summary>
-		private void OptimizerIt()
+		private void OptimizeAndExit()
 		{
-			// I think we still need to talk...
-			TalkAmongstYourselvesAlso();
+			Optimize();
 
-			// We're done talking.
-			delayedEvents = null;
+			pendingOptimization = null;
 			// This runs on the UI thread through BeginInvoke, so the message loop ends only after
 			// every file has been handled.
 			Application.Exit();
 		}
 
 		/// <summary>
-		/// I was just mumbling... I'm sorry...
+		/// Runs ngen.exe on each program and library of the application folder, as the switch asks.
 		/// </summary>
-		private void TalkAmongstYourselvesAlso()
+		private void Optimize()
 		{
 			// Form the paths and obtain a list of files...
 			string frameworkPath = Environment.GetFolderPath(
@@ -265,7 +262,6 @@ namespace MiriRo
 							// have exited.
 							if(P.HasExited)
 							{
-								int exitCode = P.ExitCode;
 								processing = false;
 							}
 						}
@@ -307,7 +303,6 @@ namespace MiriRo
 						{
 							if(P.HasExited)
 							{
-								int exitCode = P.ExitCode;
 								processing = false;
 							}
 						}
@@ -361,7 +356,6 @@ namespace MiriRo
 							{
 								if(P.HasExited)
 								{
-									int exitCode = P.ExitCode;
 									processing = false;
 								}
 							}
@@ -404,7 +398,6 @@ namespace MiriRo
 							{
 								if(P.HasExited)
 								{
-									int exitCode = P.ExitCode;
 									processing = false;
 								}
 							}
@@ -456,7 +449,6 @@ namespace MiriRo
 							{
 								if(P.HasExited)
 								{
-									int exitCode = P.ExitCode;
 									processing = false;
 								}
 							}
@@ -497,9 +489,8 @@ namespace MiriRo
 							// Are we done yet?
 							try
 							{
-								if(P.HasExited && P.HasExited)
+								if(P.HasExited)
 								{
-									int exitCode = P.ExitCode;
 									processing = false;
 								}
 							}
@@ -530,7 +521,7 @@ namespace MiriRo
 		/// This holds the pending BeginInvoke result. While it has not completed, another load does
 		/// not queue the work again.
 		/// </summary>
-		private System.IAsyncResult delayedEvents = null;
+		private System.IAsyncResult pendingOptimization = null;
 		/// <summary>
 		/// These are static because Main sets them before any form exists.
 		/// </summary>
