@@ -256,8 +256,8 @@ namespace Infragistics.Win.Ink
 				Segment.Ink.CustomStrokes["Main"].GetBoundingBox());
 			// The ink is fitted into the item with 20 px of horizontal and 6 px of vertical
 			// margin. A 120 px item and 50 px of ink give an X factor of 2.
-			float fXFactor = (float)(e.Bounds.Width - 20) / (float)rInkBounds.Width;
-			float fYFactor = (float)(e.Bounds.Height - 6) / (float)rInkBounds.Height;
+			float fXFactor = (float)(e.Bounds.Width - 20) / rInkBounds.Width;
+			float fYFactor = (float)(e.Bounds.Height - 6) / rInkBounds.Height;
 			Renderer renderer = new Renderer();
 
 			Point pNewOrigin = new Point(e.Bounds.X+5, e.Bounds.Y+3);

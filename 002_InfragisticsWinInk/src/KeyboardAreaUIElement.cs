@@ -121,13 +121,12 @@ namespace Infragistics.Win.Ink
 		/// </summary>
 		protected override void PositionChildElements( )
 		{
-			// Any existing CommandButtonUIElement means the keys were already built; a subclass
-			// match depends on ExtractExistingElement's type test, which is not shown, so only the
-			// first-pass build below is certain.
-			CommandButtonUIElement existingBundleElement = (CommandButtonUIElement)UIElement.ExtractExistingElement( this.childElementsCollection, typeof( CommandButtonUIElement ), false );
+			// Any existing CommandButtonUIElement, or one derived from it, means the keys were
+			// already built.
+			CommandButtonUIElement existingButtonElement = (CommandButtonUIElement)UIElement.ExtractExistingElement( this.childElementsCollection, typeof( CommandButtonUIElement ), false );
 
 			// If a button element exists, do nothing since the button elements are static.
-			if ( existingBundleElement != null )
+			if ( existingButtonElement != null )
 				return;
 
 			//	Loop through an create the buttons and position the elements.
@@ -140,19 +139,17 @@ namespace Infragistics.Win.Ink
 			int spacing = UltraPenInputPanelBase.KEYBOARDBUTTON_INTERBUTTON_SPACING;
 			Size miscSize = UltraPenInputPanelBase.KEYBOARDBUTTON_MISC_SIZE;
 			Size regSize = UltraPenInputPanelBase.KEYBOARDBUTTON_INNER_SIZE;
-			Size spacebarSize = UltraPenInputPanelBase.KEYBOARDBUTTON_SPACEBAR_SIZE;
 
 			// Text-only keys get this style, while keys that draw an image (Enter and the arrows)
 			// use the image-only style.
-			CommandButtonDisplayStyle bothSides = CommandButtonDisplayStyle.DisplayTextOnly;
-			CommandButtonDisplayStyle spanLeft = CommandButtonDisplayStyle.DisplayImageOnly;
+			CommandButtonDisplayStyle textOnly = CommandButtonDisplayStyle.DisplayTextOnly;
+			CommandButtonDisplayStyle imageOnly = CommandButtonDisplayStyle.DisplayImageOnly;
 
 			// Row1
 			bool[] buttonEx1 = new bool[]{false, true, true, true, true, true, true, true, true, true, true, true, true, true, false, false};
 			bool[] toggleButton1 = new bool[]{false, false, false, false, false, false, false, false, false, false, false, false, false, false, false, false};
-			// Only the outer keys in the first row take the row-specific outer size; this array
-			// holds 17 entries but the loop reads just the first 16, so the trailing miscSize is
-			// never used and Home gets the row-one outer size.
+			// Only the outer keys in the first row (Escape and Backspace) take the row-specific
+			// outer size; Home takes the misc size.
 			Size[] size1 = new Size[]{UltraPenInputPanelBase.KEYBOARDBUTTON_ROW1_OUTER_SIZE, regSize , regSize, regSize, regSize, 
 										 regSize , regSize , regSize , regSize , regSize , regSize , regSize, regSize, regSize, 
 										 UltraPenInputPanelBase.KEYBOARDBUTTON_ROW1_OUTER_SIZE, miscSize};
@@ -174,9 +171,9 @@ namespace Infragistics.Win.Ink
 											 null,null,null,null,null,
 											 null,null,null,null,null,null};
 
-			CommandButtonDisplayStyle[] displayStyle1 = new CommandButtonDisplayStyle[]{bothSides,bothSides,bothSides,bothSides,bothSides,
-														   bothSides,bothSides,bothSides,bothSides,bothSides,
-														   bothSides,bothSides,bothSides,bothSides,bothSides,bothSides};
+			CommandButtonDisplayStyle[] displayStyle1 = new CommandButtonDisplayStyle[]{textOnly,textOnly,textOnly,textOnly,textOnly,
+														   textOnly,textOnly,textOnly,textOnly,textOnly,
+														   textOnly,textOnly,textOnly,textOnly,textOnly,textOnly};
 
 
 			// Spacing is the gap added after each key; the single one-pixel reductions here and in
@@ -223,9 +220,9 @@ namespace Infragistics.Win.Ink
 											 null,null,null,null,null,
 											 null,null,null,null,null};
 
-			CommandButtonDisplayStyle[] displayStyle2 = new CommandButtonDisplayStyle[]{bothSides,bothSides,bothSides,bothSides,bothSides,
-														   bothSides,bothSides,bothSides,bothSides,bothSides,
-														   bothSides,bothSides,bothSides,bothSides,bothSides};
+			CommandButtonDisplayStyle[] displayStyle2 = new CommandButtonDisplayStyle[]{textOnly,textOnly,textOnly,textOnly,textOnly,
+														   textOnly,textOnly,textOnly,textOnly,textOnly,
+														   textOnly,textOnly,textOnly,textOnly,textOnly};
 
 
 			int[] buttonSpacing2 = new int[]{spacing-1, spacing, spacing-1, spacing, spacing-1, 
@@ -273,9 +270,9 @@ namespace Infragistics.Win.Ink
 			// land on a different key.
 			images3[12] = UltraPenInputPanel.GetEnterImage( );
 
-			CommandButtonDisplayStyle[] displayStyle3 = new CommandButtonDisplayStyle[]{bothSides,bothSides,bothSides,bothSides,bothSides,
-														   bothSides,bothSides,bothSides,bothSides,bothSides,
-														   bothSides,bothSides,spanLeft,bothSides};
+			CommandButtonDisplayStyle[] displayStyle3 = new CommandButtonDisplayStyle[]{textOnly,textOnly,textOnly,textOnly,textOnly,
+														   textOnly,textOnly,textOnly,textOnly,textOnly,
+														   textOnly,textOnly,imageOnly,textOnly};
 
 
 			int[] buttonSpacing3 = new int[]{spacing, spacing, spacing+1, spacing, spacing,
@@ -320,9 +317,9 @@ namespace Infragistics.Win.Ink
 			// Index 12 holds the Left arrow key, which has no text and relies on this image.
 			images4[12] = this.UltraPenInputPanel.GetLeftArrowImage();
 
-			CommandButtonDisplayStyle[] displayStyle4 = new CommandButtonDisplayStyle[]{bothSides,bothSides,bothSides,bothSides,bothSides,
-														   bothSides,bothSides,bothSides,bothSides,bothSides,
-														   bothSides,bothSides,spanLeft};
+			CommandButtonDisplayStyle[] displayStyle4 = new CommandButtonDisplayStyle[]{textOnly,textOnly,textOnly,textOnly,textOnly,
+														   textOnly,textOnly,textOnly,textOnly,textOnly,
+														   textOnly,textOnly,imageOnly};
 
 
 			int[] buttonSpacing4 = new int[]{spacing, spacing, spacing, spacing, spacing,
@@ -348,8 +345,7 @@ namespace Infragistics.Win.Ink
 			bool[] toggleButton5 = new bool[]{true,true,false,true,true,
 													  false};
 
-			// Only the space bar uses the spacebar size; the local spacebarSize variable holds the
-			// same value and is not read.
+			// Only the space bar uses the spacebar size.
 			Size[] size5 = new Size[]{miscSize, miscSize, UltraPenInputPanelBase.KEYBOARDBUTTON_SPACEBAR_SIZE , miscSize, 
 										 miscSize, miscSize};
 			Keys[] keys5 = new Keys[]{Keys.Control, Keys.Alt, Keys.Space, Keys.Alt, 
@@ -364,8 +360,8 @@ namespace Infragistics.Win.Ink
 			// Index 5 is the Right arrow key, whose image must match its image-only style.
 			images5[5] = this.UltraPenInputPanel.GetRightArrowImage();
 
-			CommandButtonDisplayStyle[] displayStyle5 = new CommandButtonDisplayStyle[]{bothSides,bothSides,bothSides,bothSides,bothSides,
-														   spanLeft};
+			CommandButtonDisplayStyle[] displayStyle5 = new CommandButtonDisplayStyle[]{textOnly,textOnly,textOnly,textOnly,textOnly,
+														   imageOnly};
 
 
 			for ( int i = 0; i < 6; i++ )

@@ -22,7 +22,7 @@ namespace Infragistics.Win.Ink
 			}
 		}
 
-		#region DrawBordersI
+		#region DrawBorders
 		/// <summary>
 		/// Overriden. Draws the borders.
 		/// </summary>
@@ -67,7 +67,7 @@ namespace Infragistics.Win.Ink
 					startPoint, endPoint);
 			}
 		}
-		#endregion DrawBordersI
+		#endregion DrawBorders
 
 		#region DrawForeground
 		/// <summary>

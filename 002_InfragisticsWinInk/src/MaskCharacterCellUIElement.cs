@@ -533,21 +533,18 @@ namespace Infragistics.Win.Ink
 						// Clear the strokes of the recognizer context.
 						this.RecognizerContext.Strokes = null;
 
-						InkCollector rOwner = this.InkCollector;
 						// Guide input for the recognition context.
-						RecognizerCapabilities RecCap = this.RecognizerContext.Recognizer.Capabilities;
-
 						// With boxed-input recognizers, the guide is set up as one row and one
 						// column, so one character is expected per box.
 						int alphabet = 0; int charOffset = 0;
-						if( (RecCap & RecognizerCapabilities.BoxedInput) != 0 )
+						if( (this.RecognizerContext.Recognizer.Capabilities & RecognizerCapabilities.BoxedInput) != 0 )
 						{
 							alphabet = 1;
 							charOffset = 1;
 						}
 
 						System.Drawing.Rectangle inputBoxRect;
-						rOwner.GetWindowInputRectangle(out inputBoxRect);
+						this.InkCollector.GetWindowInputRectangle(out inputBoxRect);
 
 						// The guide works in ink-space units, so the pixel input rectangle is
 						// converted first.
