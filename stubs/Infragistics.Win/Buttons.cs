@@ -1,4 +1,4 @@
-// Stand-in for the outside UI element framework that part 002 builds on, written from that part's
+// Stand-in for the outside UI element framework that Infragistics.Win.Ink builds on, written from its
 // callers only: button elements and the text element.
 using System;
 using System.Drawing;
